@@ -118,8 +118,7 @@ namespace WindsOfFortuneTest
                 Console.WriteLine("                 Total Wins: " + Convert.ToString(iWins));
                 Console.WriteLine("      Total Standard Losses: " + Convert.ToString(iLosses));
                 Console.WriteLine("  Total King of Dace Losses: " + Convert.ToString(iKoDLoss));
-                // This count covers both wins on roll 1 or 2 and King of Dace losses on roll 1 or
-                // 2.
+                // This count covers both wins on roll 1 and King of Dace losses on roll 1.
                 Console.WriteLine("          Round 1 Wins/Loss: " + Convert.ToString(iOneRoundWins));
                 Console.WriteLine("--------------------------------------");
                 Console.WriteLine("       Total # of Regicides: " + Convert.ToString(iTotalRegicides));
@@ -228,9 +227,9 @@ namespace WindsOfFortuneTest
                             // fate of 6. Play then falls through to the reroll rules below.
                             if (iWindCount == 4 || iSuitCount == 4 || iTarotCount == 4)
                             {
-                                // After the increment, a value of 3 or less means the four of a
-                                // kind came on roll 1 or 2, not only roll 1.
-                                if (iRollNumber <= 3)
+                                // After the increment, a value of 2 means the four of a kind came
+                                // on roll 1.
+                                if (iRollNumber == 2)
                                     iOneRoundWins += 1;
                                 iReturnValue = CheckForWin(iWindCount, iSuitCount, iTarotCount, iBlackDice, iRollNumber);
                             }
@@ -287,7 +286,7 @@ namespace WindsOfFortuneTest
                         case 'c':
                             if (iWindCount == 4 || iSuitCount == 4 || iTarotCount == 4)
                             {
-                                if (iRollNumber <= 3)
+                                if (iRollNumber == 2)
                                     iOneRoundWins += 1;
                                 iReturnValue = CheckForWin(iWindCount, iSuitCount, iTarotCount, iBlackDice, iRollNumber);
                             }
@@ -334,7 +333,7 @@ namespace WindsOfFortuneTest
                         case 's':
                             if (iWindCount == 4 || iSuitCount == 4 || iTarotCount == 4)
                             {
-                                if (iRollNumber <= 3)
+                                if (iRollNumber == 2)
                                     iOneRoundWins += 1;
                                 iReturnValue = CheckForWin(iWindCount, iSuitCount, iTarotCount, iBlackDice, iRollNumber);
                             }
@@ -389,9 +388,9 @@ namespace WindsOfFortuneTest
                 }
                 else
                 {
-                    // This runs before any increment, so a value of 2 or less means the King of
-                    // Dace came on roll 1 or 2. It is counted with the early wins.
-                    if (iRollNumber <= 2)
+                    // This runs before any increment, so a value of 1 means the King of Dace came
+                    // on roll 1. It is counted with the early wins.
+                    if (iRollNumber == 1)
                         iOneRoundWins += 1;
                     Console.WriteLine("Loss Via King of Dace");
                     // A King of Dace loss costs 2, which is the whole stake of 2 per game assumed

@@ -120,5 +120,17 @@ namespace WindsOfFortuneTest.Tests
             Assert.Equal(2, Program.RollDice(new int[4], 0, 4, 'a'));
             Assert.Equal(-1, Program.iWinnings - iWinningsBefore);
         }
+
+        [Fact]
+        public void RoundOneCountTakesOnlyTheFirstRoll()
+        {
+            int iOneRoundWinsBefore = Program.iOneRoundWins;
+            // Four Winds win on any fate but 1, so roll 1 ends as a win or a King of Dace.
+            Program.RollDice(new[] { 1, 1, 1, 1 }, 0, 1, 'a');
+            Assert.Equal(1, Program.iOneRoundWins - iOneRoundWinsBefore);
+
+            Program.RollDice(new[] { 1, 1, 1, 1 }, 0, 2, 'a');
+            Assert.Equal(1, Program.iOneRoundWins - iOneRoundWinsBefore);
+        }
     }
 }
