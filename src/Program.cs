@@ -144,8 +144,9 @@ namespace WindsOfFortuneTest
         public static int RollDice(int[] iDice, int iBlackDice, int iRollNumber, char cPlayStyle)
         {
             int iReturnValue = 0;
-            // A new Random is created on every call, including every recursive reroll.
-            Random random = new Random();
+            // Every call, including every recursive reroll, draws from the one shared generator, so
+            // no roll or game starts again from the same seed.
+            Random random = Random.Shared;
             int iWindCount = 0;
             int iSuitCount = 0;
             int iTarotCount = 0;
