@@ -228,11 +228,10 @@ namespace WindsOfFortuneTest
                             // fate of 6. Play then falls through to the reroll rules below.
                             if (iWindCount == 4 || iSuitCount == 4 || iTarotCount == 4)
                             {
-                                // After the increment, a value of 2 means the four of a kind came
-                                // on roll 1.
-                                if (iRollNumber == 2)
-                                    iOneRoundWins += 1;
                                 iReturnValue = CheckForWin(iWindCount, iSuitCount, iTarotCount, iBlackDice, iRollNumber);
+                                // After the increment, a value of 2 means the win came on roll 1.
+                                if (iRollNumber == 2 && iReturnValue == 1)
+                                    iOneRoundWins += 1;
                             }
 
                             if (iReturnValue == 0)
@@ -287,9 +286,9 @@ namespace WindsOfFortuneTest
                         case 'c':
                             if (iWindCount == 4 || iSuitCount == 4 || iTarotCount == 4)
                             {
-                                if (iRollNumber == 2)
-                                    iOneRoundWins += 1;
                                 iReturnValue = CheckForWin(iWindCount, iSuitCount, iTarotCount, iBlackDice, iRollNumber);
+                                if (iRollNumber == 2 && iReturnValue == 1)
+                                    iOneRoundWins += 1;
                             }
 
                             if (iReturnValue == 0)
@@ -334,9 +333,9 @@ namespace WindsOfFortuneTest
                         case 's':
                             if (iWindCount == 4 || iSuitCount == 4 || iTarotCount == 4)
                             {
-                                if (iRollNumber == 2)
-                                    iOneRoundWins += 1;
                                 iReturnValue = CheckForWin(iWindCount, iSuitCount, iTarotCount, iBlackDice, iRollNumber);
+                                if (iRollNumber == 2 && iReturnValue == 1)
+                                    iOneRoundWins += 1;
                             }
 
                             if (iReturnValue == 0)
