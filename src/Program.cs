@@ -25,7 +25,7 @@ namespace WindsOfFortuneTest
             int iGames = 0;
             char cPlayStyle;
             char[] charArray = new char[] { 'A', 'a', 'C', 'c', 'S', 's', 'E', 'e' };
-            bool bValidInput = false;
+            bool bInvalidInput = false;
             int iResult = 0;
             int iWins = 0;
             int iLosses = 0;
@@ -42,19 +42,19 @@ namespace WindsOfFortuneTest
                     iGames = Convert.ToInt32(sInput);
                     // The flag is true when the input was invalid, so the loop repeats while it is
                     // set.
-                    bValidInput = false;
+                    bInvalidInput = false;
                 }
                 catch (FormatException)
                 {
                     Console.WriteLine("Error: The input is not a valid integer.");
-                    bValidInput = true;
+                    bInvalidInput = true;
                 }
                 catch (OverflowException)
                 {
                     Console.WriteLine("Error: The number is too large or too small.");
-                    bValidInput = true;
+                    bInvalidInput = true;
                 }
-            } while (bValidInput == true);
+            } while (bInvalidInput == true);
 
             //ask what play-style the program should play
             do
